@@ -1,0 +1,28 @@
+using System;
+
+namespace FishNamespace
+{   // 鱼解锁条件数据结构
+    /// <summary>
+    /// A condition passes when the harvest count of fishID is at least requiredCount, so
+    /// requiredCount 0 always passes.
+    /// </summary>
+    [Serializable]
+
+    public class FishUnlockCondition
+    {
+        public int fishID; // 前置鱼的ID
+        public int requiredCount; // 需要被收获的次数
+    }
+
+    [Serializable]
+    public class FishData
+    {
+        public int fishID;
+        public string fishName;
+        public int basePrice;
+        public int sellPrice;
+        public float growthTime; // 单位为秒
+        public int hungerLevel;
+        public FishUnlockCondition[] unlockConditions;
+    }
+}
