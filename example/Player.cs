@@ -41,8 +41,11 @@ public static class Player
             return !quit;
         }
         Console.WriteLine("> " + string.Join(" ", words));
-        string name = words.Length > 1 ? words[1] : null;
-        int n = words.Length > 2 && int.TryParse(words[2], out int index) ? index : 1;
+        // NAME may hold spaces ("Main Camera"); a last word that is a number is N.
+        int n = 1;
+        bool numbered = words.Length > 2 && int.TryParse(words[^1], out n);
+        n = numbered ? n : 1;
+        string name = string.Join(" ", words[1..(numbered ? words.Length - 1 : words.Length)]);
         switch (words[0])
         {
             case "wait": Wait(Number(words[1])); break;
@@ -55,7 +58,7 @@ public static class Player
             case "leave": Hover(name, n, false); break;
             case "show": Console.Write(Show()); break;
             case "inspect": Console.Write(Inspect(name, n)); break;
-            case "gizmos": Host.DrawGizmos(name == null ? null : Find(name, 1)).ForEach(Console.WriteLine); break;
+            case "gizmos": Host.DrawGizmos(name.Length == 0 ? null : Find(name, 1)).ForEach(Console.WriteLine); break;
             default: Console.WriteLine("unknown command " + words[0]); break;
         }
         return !quit;
