@@ -126,7 +126,7 @@ public static class Player
     {
         GameObject target = Find(name, n);
         PointerEventData data = new PointerEventData(EventSystem.current);
-        foreach (Component component in target?.components.ToList() ?? new System.Collections.Generic.List<Component>())
+        foreach (Component component in target == null ? new Component[0] : target.components.ToArray())
         {
             if (enter && component is IPointerEnterHandler enterHandler)
             {
@@ -212,7 +212,8 @@ public static class Player
     public static string Inspect(string name, int n = 1)
     {
         StringBuilder text = new StringBuilder();
-        foreach (Component component in Find(name, n)?.components ?? new System.Collections.Generic.List<Component>())
+        GameObject target = Find(name, n);
+        foreach (Component component in target == null ? new Component[0] : target.components.ToArray())
         {
             text.AppendLine(component.GetType().Name);
             foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
