@@ -93,9 +93,9 @@ public class FishTests : Play
         Fish fish = Buy(2, Vector3.zero);
         Run("wait 50.1", "press FoodButton");
         ClickAt(fish.transform.position + new Vector3(1, 0, 0));
-        Assert.Single(GameObject.FindGameObjectsWithTag("Food").Where(g => g.name == "Food(Clone)"));
+        Assert.Single(Object.FindObjectsOfType<Food>());
         Run("wait 2");
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Food").Where(g => g.name == "Food(Clone)"));
+        Assert.Empty(Object.FindObjectsOfType<Food>());
         Assert.False(fish.isHungry);
         Assert.Equal(5, fish.hungerLevel);
         Assert.Equal(50, TheFeeder.currentHungerStorage);

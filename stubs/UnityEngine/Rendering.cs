@@ -44,11 +44,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
-
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader.name;
         }
     }
