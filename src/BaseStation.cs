@@ -16,7 +16,7 @@ public class BaseStation : MonoBehaviour
         // 添加碰撞器
         collider2D = gameObject.AddComponent<CircleCollider2D>();
         collider2D.isTrigger = true; // 设置碰撞器为触发器
-        ((CircleCollider2D)collider2D).radius = spriteRenderer.bounds.extents.x; // 碰撞器半径为基站图片的一半
+        ((CircleCollider2D)collider2D).radius = spriteRenderer.sprite.bounds.extents.x; // 碰撞器半径为基站图片的一半
 
         // 添加 LineRenderer 用于绘制范围
         lineRenderer = gameObject.AddComponent<LineRenderer>();
@@ -24,9 +24,8 @@ public class BaseStation : MonoBehaviour
         lineRenderer.positionCount = segments + 1; // 需要加1来闭合圆周
         lineRenderer.widthMultiplier = 0.05f;
         lineRenderer.loop = true; // 设置LineRenderer为循环模式
-        // Local space makes the drawn radius scale with the object, while robots measure
-        // detectionRange in world units.
-        lineRenderer.useWorldSpace = false;
+        // World space keeps the drawn radius in world units, as robots measure detectionRange.
+        lineRenderer.useWorldSpace = true;
         lineRenderer.material = new Material(Shader.Find("Sprites/Default"));
         lineRenderer.startColor = Color.red;
         lineRenderer.endColor = Color.red;
@@ -62,7 +61,7 @@ public class BaseStation : MonoBehaviour
         {
             float x = detectionRange * Mathf.Cos(angle);
             float y = detectionRange * Mathf.Sin(angle);
-            Vector3 pos = new Vector3(x, y, 0);
+            Vector3 pos = transform.position + new Vector3(x, y, 0);
 
             lineRenderer.SetPosition(i, pos);
 

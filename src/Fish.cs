@@ -147,7 +147,8 @@ public class Fish : MonoBehaviour
             GoldSystem.Instance.AddGold((int)sellPrice);
             Debug.Log("收获鱼");
             Debug.Log("播放收获音效");
-            PlaySound(harvestSound); // 播放收获音效
+            // Played at the fish's place, not on its own AudioSource, which goes with the fish.
+            AudioSource.PlayClipAtPoint(harvestSound, transform.position); // 播放收获音效
             Destroy(gameObject);
         }
     }
@@ -294,13 +295,15 @@ public void RecoverHunger(int amount, Feeder feeder = null)
                 MoveTowards(closestFood, currentSpeed);
                 AdjustFishRotationAndFlip(closestFood.transform.position);
 
-                // Food is destroyed once eaten, so only the first fish within 0.5 units gets it.
+                // Food is hidden at once and destroyed once eaten, so only the first fish within
+                // 0.5 units gets it.
                 if (Vector3.Distance(transform.position, closestFood.transform.position) < 0.5f)
                 {
                     Food food = closestFood.GetComponent<Food>();
                     if (food != null)
                     {
                         RecoverHunger(food.hungerRecoveryAmount);
+                        closestFood.SetActive(false);
                         Destroy(closestFood);
                     }
                 }
@@ -428,7 +431,8 @@ public void RecoverHunger(int amount, Feeder feeder = null)
     }
 
     /// <summary>
-    /// Enlarges the fish by 5% for 0.1 seconds, then restores the scale saved at the start.
+    /// Enlarges the fish by 5% for 0.1 seconds, then takes that 5% off again, so feedbacks that
+    /// overlap each undo only their own.
     /// </summary>
     IEnumerator ClickFeedback()
     {
@@ -442,7 +446,7 @@ public void RecoverHunger(int amount, Feeder feeder = null)
         yield return new WaitForSeconds(0.1f);
 
         // 恢复鱼的缩放值
-        transform.localScale = originalScale;
+        transform.localScale = transform.localScale / 1.05f;
     }
 
     /// <summary>

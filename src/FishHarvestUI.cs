@@ -30,12 +30,17 @@ public class FishHarvestUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshed every frame. Every entry needs harvestCountText set, and unknown IDs show 0.
+    /// Refreshed every frame. Entries with no harvestCountText yet are skipped, and unknown IDs
+    /// show 0.
     /// </summary>
     void UpdateFishHarvestUI()
     {
         foreach (FishHarvestEntry entry in fishHarvestEntries)
         {
+            if (entry.harvestCountText == null)
+            {
+                continue;
+            }
             int count = GlobalDatabase.Instance.GetHarvestCount(entry.fishID);
             entry.harvestCountText.text = count.ToString("F0");
         }

@@ -161,9 +161,9 @@ public class Robot : MonoBehaviour
 
     void StartRotation()
     {
-        // The angle resets to π/2 and the robot moves there in one frame. The idle orbit carries
+        // The robot stands at the point above the centre, which is angle 0. The idle orbit carries
         // on from that angle on the next frame.
-        currentAngle = Mathf.PI / 2;
+        currentAngle = 0;
         Vector3 offset = new Vector3(Mathf.Sin(currentAngle), Mathf.Cos(currentAngle), 0) * rotationRadius;
         transform.position = rotationCenter.position + offset;
         startingRotation = false;

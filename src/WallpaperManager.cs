@@ -56,15 +56,21 @@ public class WallpaperManager : MonoBehaviour
         SendMessageTimeout(progman, 0x052C, System.IntPtr.Zero, System.IntPtr.Zero, SendMessageTimeoutFlags.SMTO_NORMAL, 1000, out result);
 
         System.IntPtr workerw = System.IntPtr.Zero;
-        // With a zero parent, FindWindowEx searches top-level windows, starting after the window
-        // given.
-        System.IntPtr shellView = FindWindowEx(System.IntPtr.Zero, progman, "SHELLDLL_DefView", null);
+        // The SHELLDLL_DefView window is a child of a top-level window (a WorkerW, or Progman), so
+        // each top-level window is searched in turn. With a zero parent, FindWindowEx searches
+        // top-level windows, starting after the window given.
+        System.IntPtr shellView = System.IntPtr.Zero;
+        System.IntPtr shellHost = System.IntPtr.Zero;
+        while (shellView == System.IntPtr.Zero && (shellHost = FindWindowEx(System.IntPtr.Zero, shellHost, null, null)) != System.IntPtr.Zero)
+        {
+            shellView = FindWindowEx(shellHost, System.IntPtr.Zero, "SHELLDLL_DefView", null);
+        }
         
-        // If a top-level SHELLDLL_DefView window exists, the WorkerW after it is used. Otherwise
-        // the first WorkerW after Progman is used.
+        // If a SHELLDLL_DefView window exists, the WorkerW after the window holding it is used.
+        // Otherwise the first WorkerW after Progman is used.
         if (shellView != System.IntPtr.Zero)
         {
-            workerw = FindWindowEx(System.IntPtr.Zero, shellView, "WorkerW", null);
+            workerw = FindWindowEx(System.IntPtr.Zero, shellHost, "WorkerW", null);
         }
         else
         {

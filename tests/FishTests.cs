@@ -34,6 +34,12 @@ public class FishTests : Play
         Run("wait 0.2");
         Assert.Equal(1f, Mathf.Abs(fish.transform.localScale.x), 3);
 
+        // Two clicks within 0.1 s swell it twice and shrink it back to its size.
+        ClickAt(fish.transform.position);
+        ClickAt(fish.transform.position);
+        Run("wait 0.2");
+        Assert.Equal(1f, Mathf.Abs(fish.transform.localScale.x), 3);
+
         // With no hunger left a click does nothing.
         fish.hungerLevel = 0;
         growth = fish.growthDuration;
@@ -50,7 +56,8 @@ public class FishTests : Play
         Assert.True(fish == null);
         Assert.Equal(1, GlobalDatabase.Instance.GetHarvestCount(1));
         Assert.Equal(7 + 11, Gold);
-        Assert.Contains("sound harvest", log.ToString());
+        // Played where the fish was, so the fish's end does not cut it off.
+        Assert.Contains("sound harvest at", log.ToString());
     }
 
     [Fact]

@@ -44,11 +44,14 @@ public class MenuTests : Play
     [Fact]
     public void TheHarvestTallyFollowsTheHarvestCounts()
     {
+        // An entry added at run time has no text yet and is passed over.
+        GameObject.Find("HarvestMenu").GetComponent<FishHarvestUI>().AddFishHarvestEntry();
         GlobalDatabase.Instance.AddHarvest(2);
         GlobalDatabase.Instance.AddHarvest(8);
         GlobalDatabase.Instance.AddHarvest(8);
         Run("wait 0.02");
         Assert.Equal(new[] { "0", "1", "0", "0", "0", "0", "0", "2" }, Enumerable.Range(1, 8).Select(n => TextOf("Harvest" + n)));
+        Assert.DoesNotContain("exception", log.ToString());
     }
 
     [Fact]

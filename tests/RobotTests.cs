@@ -99,10 +99,18 @@ public class RobotTests : Play
         ClickAt(new Vector3(2.3f, 1, 0));
         Assert.True(line.enabled);
         Assert.Equal(51, line.positionCount);
-        Assert.All(line.points, point => Assert.Equal(5f, point.magnitude, 3));
-        Assert.Equal(new Vector3(5, 0, 0), line.points[0]);
+        Assert.All(line.points, point => Assert.Equal(5f, Vector3.Distance(point, station.transform.position), 3));
+        Assert.Equal(station.transform.position + new Vector3(5, 0, 0), line.points[0]);
         ClickAt(new Vector3(2, 1, 0));
         Assert.False(line.enabled);
+
+        // A station scaled 2 takes clicks on its 2 x 2 sprite alone.
+        GameObject.Find("StationButton").GetComponent<PlaceItemHandler>().itemPrefab.transform.localScale = new Vector3(2, 2, 1);
+        line = PlaceStation(new Vector3(-3, 1, 0)).GetComponent<LineRenderer>();
+        ClickAt(new Vector3(-1.5f, 1, 0));
+        Assert.False(line.enabled);
+        ClickAt(new Vector3(-2.1f, 1, 0));
+        Assert.True(line.enabled);
     }
 
     [Fact]

@@ -7,9 +7,6 @@ using Xunit;
 public class WorldTests : Play
 {
     [DllImport("user32.dll")]
-    static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
-
-    [DllImport("user32.dll")]
     static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, string lpszClass, string lpszWindow);
 
     [DllImport("user32.dll")]
@@ -36,7 +33,10 @@ public class WorldTests : Play
     {
         Assert.Equal(CameraClearFlags.SolidColor, Camera.main.clearFlags);
         Assert.Equal(new Color(0, 0, 0, 0), Camera.main.backgroundColor);
-        IntPtr workerw = FindWindowEx(IntPtr.Zero, FindWindow("Progman", null), "WorkerW", null);
+        // The shell view sits in the first WorkerW; the game goes into the WorkerW behind it.
+        IntPtr shellHost = FindWindowEx(IntPtr.Zero, IntPtr.Zero, "WorkerW", null);
+        Assert.NotEqual(IntPtr.Zero, FindWindowEx(shellHost, IntPtr.Zero, "SHELLDLL_DefView", null));
+        IntPtr workerw = FindWindowEx(IntPtr.Zero, shellHost, "WorkerW", null);
         Assert.NotEqual(IntPtr.Zero, workerw);
         Assert.Equal(workerw, GetParent(GetActiveWindow()));
     }

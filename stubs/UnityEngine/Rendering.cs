@@ -7,6 +7,11 @@ namespace UnityEngine
     // Placeholder art: a named blank sprite of 1 x 1 unit.
     public class Sprite : Object
     {
+        // The sprite's own bounds, before any object's scale.
+        public Bounds bounds
+        {
+            get { return new Bounds { size = new Vector3(1, 1, 0) }; }
+        }
     }
 
     public class AudioClip : Object
@@ -28,7 +33,7 @@ namespace UnityEngine
             get
             {
                 Vector3 scale = transform.lossyScale;
-                Vector3 size = sprite == null ? Vector3.zero : new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), 0);
+                Vector3 size = sprite == null ? Vector3.zero : Vector3.Scale(sprite.bounds.size, new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), 0));
                 return new Bounds { center = transform.position, size = size };
             }
         }
@@ -89,6 +94,12 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
             Console.WriteLine("sound " + clip.name);
+        }
+
+        // A sound played at a place in the world, from no object's source, so nothing cuts it off.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            Console.WriteLine("sound " + clip.name + " at " + position);
         }
     }
 }

@@ -1,21 +1,27 @@
 /* Stand-in of the Windows desktop's user32.dll, for WallpaperManager: a small table of windows
-   (the desktop's Progman and the game's own window), and the calls that restyle, re-parent and
-   size a window, each printing what it did. Built by dotnet build (src/Assembly-CSharp.csproj). */
+   (the desktop's Progman with the shell view SHELLDLL_DefView inside it, and the game's own
+   window) in z-order, and the calls that restyle, re-parent and size a window, each printing what
+   it did. Built by dotnet build (src/Assembly-CSharp.csproj). */
 #include <stdio.h>
 #include <string.h>
 #include <stdint.h>
 
 typedef struct { const char *cls; intptr_t parent; unsigned style; int x, y, cx, cy; } Window;
 
-static Window windows[8] = { { "Progman" }, { "UnityWndClass" } };
-static int count = 2;
+static Window windows[8] = { { "Progman" }, { "UnityWndClass" }, { "SHELLDLL_DefView", 1 } };
+static int count = 3;
+/* The handles in z-order, top first: the game's window above the desktop. */
+static intptr_t order[8] = { 2, 1, 3 };
 
 /* Handles are table positions counted from 1; 0 is no window. */
 static intptr_t Next(intptr_t parent, intptr_t after, const char *cls)
 {
-    for (intptr_t h = after + 1; h <= count; h++)
-        if (windows[h - 1].parent == parent && (!cls || strcmp(windows[h - 1].cls, cls) == 0))
-            return h;
+    int i = 0;
+    while (after && i < count && order[i++] != after)
+        ;
+    for (; i < count; i++)
+        if (windows[order[i] - 1].parent == parent && (!cls || strcmp(windows[order[i] - 1].cls, cls) == 0))
+            return order[i];
     return 0;
 }
 
@@ -23,14 +29,24 @@ intptr_t FindWindow(const char *cls, const char *title) { return Next(0, 0, cls)
 
 intptr_t FindWindowEx(intptr_t parent, intptr_t after, const char *cls, const char *title) { return Next(parent, after, cls); }
 
-/* 0x052C sent to Progman makes a WorkerW beside it, as Windows does, once. */
+/* 0x052C sent to Progman, once, moves the shell view into a new WorkerW and makes an empty WorkerW
+   behind it, both just above Progman in z-order, as Windows does. */
 int SendMessageTimeout(intptr_t hwnd, unsigned msg, intptr_t w, intptr_t l, unsigned flags, unsigned timeout, intptr_t *result)
 {
     *result = 0;
     if (hwnd == 1 && msg == 0x052C && !Next(0, 0, "WorkerW"))
     {
-        windows[count++] = (Window){ "WorkerW" };
-        printf("user32: Progman made WorkerW %d\n", count);
+        int progman = 0;
+        while (order[progman] != 1)
+            progman++;
+        memmove(order + progman + 2, order + progman, (count - progman) * sizeof *order);
+        windows[count] = (Window){ "WorkerW" };
+        windows[count + 1] = (Window){ "WorkerW" };
+        order[progman] = count + 1;
+        order[progman + 1] = count + 2;
+        windows[2].parent = count + 1;
+        count += 2;
+        printf("user32: Progman moved SHELLDLL_DefView into WorkerW %d and made WorkerW %d\n", count - 1, count);
         fflush(stdout);
     }
     return hwnd >= 1 && hwnd <= count;
