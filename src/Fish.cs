@@ -337,8 +337,6 @@ public void RecoverHunger(int amount, Feeder feeder = null)
 
     void MoveTowards(GameObject target, float speed)
     {
-        Vector3 directionToTarget = (target.transform.position - transform.position).normalized;
-
         transform.position = Vector3.MoveTowards(transform.position, target.transform.position, speed * Time.deltaTime);
     }
 

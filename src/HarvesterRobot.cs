@@ -29,8 +29,6 @@ public class HarvesterRobot : MonoBehaviour
 
     void Update()
     {
-        float detectionRange = baseStationScript.detectionRange;
-
         if (!isHarvesting)
         {
             targetFish = FindClosestMatureFish();
