@@ -7,7 +7,7 @@ public class BaseStation : MonoBehaviour
 
     private LineRenderer lineRenderer;
     private SpriteRenderer spriteRenderer;
-    private Collider2D collider2D;
+    private CircleCollider2D collider2D;
 
     void Start()
     {
@@ -16,7 +16,7 @@ public class BaseStation : MonoBehaviour
         // 添加碰撞器
         collider2D = gameObject.AddComponent<CircleCollider2D>();
         collider2D.isTrigger = true; // 设置碰撞器为触发器
-        ((CircleCollider2D)collider2D).radius = spriteRenderer.sprite.bounds.extents.x; // 碰撞器半径为基站图片的一半
+        collider2D.radius = spriteRenderer.sprite.bounds.extents.x; // 碰撞器半径为基站图片的一半
 
         // 添加 LineRenderer 用于绘制范围
         lineRenderer = gameObject.AddComponent<LineRenderer>();
