@@ -37,10 +37,10 @@ public class FishMovement : MonoBehaviour
     {
         Vector3 bottomLeft = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, mainCamera.nearClipPlane));
         Vector3 topRight = mainCamera.ViewportToWorldPoint(new Vector3(1, 1, mainCamera.nearClipPlane));
-        float width = Vector3.Distance(bottomLeft, topRight);
+        float diagonal = Vector3.Distance(bottomLeft, topRight);
         // The view diagonal divided by 7. For example, a 16 by 9 view has a diagonal of about
         // 18.36, giving about 2.62.
-        return width / 7f;
+        return diagonal / 7f;
     }
 
     float GetMaxYValue()
