@@ -43,6 +43,6 @@ public class Feeder : MonoBehaviour
     private void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.green;
-        Gizmos.DrawWireCube(transform.position, new Vector3(1f,1f,1f));
+        Gizmos.DrawWireCube(transform.position, Vector3.one);
     }
 }

@@ -45,7 +45,7 @@ public class WallpaperManager : MonoBehaviour
     {
         Camera.main.clearFlags = CameraClearFlags.SolidColor;
         // Clears to a colour with zero alpha instead of the skybox.
-        Camera.main.backgroundColor = new Color(0, 0, 0, 0);
+        Camera.main.backgroundColor = Color.clear;
     }
 
     private void SetAsWallpaper()
